@@ -501,14 +501,14 @@ public class GameController : MonoBehaviour {
 
     /// <summary>
     /// The loop runs to obstaclesList.Count but indexes bossObstaclesList, so bossObstaclesList
-    /// must hold at least as many prefabs as obstaclesList. Slot 0 is written into obstaclesList
-    /// while the later slots are written into bossObstaclesList.
+    /// must hold at least as many prefabs as obstaclesList. Every slot, the first included, is
+    /// replaced in bossObstaclesList by its spawned instance.
     /// </summary>
     void level6GamePlay(){
         for (int i = 0; i < obstaclesList.Count; i++) {
 			if (i == 0) {
                 currentObstacle = (GameObject)Instantiate(bossObstaclesList[i], new Vector3(5, 0, 0), Quaternion.identity);
-				obstaclesList [i] = currentObstacle;
+				bossObstaclesList [i] = currentObstacle;
 			} else {
 
 				float currentObstacleXPos = currentObstacle.transform.FindChild ("SpawnPoint").transform.position.x;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -86,16 +87,24 @@ public class GameTests : GameTest
 		Assert.Null (GameObject.Find ("ShopPanel"));
 	}
 
-	[Fact]
-	public void APassedObstacleMovesPastTheLastOne ()
+	[Theory]
+	[InlineData ("Player1", 2.5f)]
+	[InlineData ("Player6", 0.5f)]
+	public void TheQueueHoldsSpawnedObstaclesAndAPassedOneMovesPastTheLast (string player, float spacing)
 	{
+		Shop.setupPlayersShopForTheFirstTime ();
+		Shop.unlockAPlayer (player);
+		Shop.setCurrentPlayer (player);
 		GameController gc = Load ("Main");
-		GameObject first = gc.obstaclesList [0];
-		float lastSpawnPointX = gc.obstaclesList [^1].transform.FindChild ("SpawnPoint").position.x;
-		Run ("pass");
+		List<GameObject> queue = player == "Player6" ? gc.bossObstaclesList : gc.obstaclesList;
 
-		Assert.Same (first, gc.obstaclesList [^1]);
-		Assert.Equal (lastSpawnPointX + 2.5f, first.transform.position.x, 3);
+		Assert.All (queue, o => Assert.EndsWith ("(Clone)", o.name));
+		Assert.Equal (new Vector3 (5, 0, 0), queue [0].transform.position);
+		GameObject first = queue [0];
+		float lastSpawnPointX = queue [^1].transform.FindChild ("SpawnPoint").position.x;
+		Run ("pass");
+		Assert.Same (first, queue [^1]);
+		Assert.Equal (lastSpawnPointX + spacing, first.transform.position.x, 3);
 	}
 
 	[Fact]
