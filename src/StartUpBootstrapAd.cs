@@ -197,8 +197,34 @@ public class StartupBootstrapAd : MonoBehaviour
 	//COROUTINES
 	public IEnumerator StartAdFetchProcess(float waitTime)
 	{ 
-		yield return new WaitForSeconds (0);
+		yield return new WaitForSeconds (waitTime);
 		yield return StartCoroutine (GetGraphicAndStoreURLs (AndroidFileLocation));
+
+		// Each listed page holds the link to the ad's image on its first line and the ad's store
+		// page on its second. A list or page that can't be read sets webError, so
+		// ShowRandomGameAd goes on to the main scene.
+		webError = !textDataLoaded;
+		for (int i = 0; i < storeURLs.Count && !webError; i++)
+		{
+			try
+			{
+				using (var wc = new WebClientTimeoutControl())
+				using (var reader = new StringReader (wc.DownloadString (storeURLs [i])))
+				{
+					storeAppImageURLs.Add (i, reader.ReadLine ());
+					storeAppMarketAddresses.Add (reader.ReadLine ());
+					numOfAppsToShow++;
+				}
+			}
+			catch (WebException webEx)
+			{
+				webError = true;
+				Debug.Log ("Web exception: " + webEx.ToString());
+			}
+		}
+
+		yield return StartCoroutine (GetSprites ());
+		ShowRandomGameAd ();
 	}
 
 	public IEnumerator GetGraphicAndStoreURLs(string url) //Returns the links to all the sprites and app store symbols
