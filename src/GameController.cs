@@ -1085,6 +1085,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void EndTheGame(){
+		savedAlready = true;
 		saveMePenal.SetActive (false);
 		gameOverMoveCamera ();
 	}
