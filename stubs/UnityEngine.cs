@@ -20,7 +20,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)> ();
-		internal static List<GameObject> objects = new List<GameObject> ();
+		internal static readonly List<GameObject> objects = new List<GameObject> ();
 		internal static readonly List<Object> doomed = new List<Object> ();
 		internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)> ();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
@@ -35,7 +35,8 @@ namespace UnityEngine
 		/// <summary>Takes an object built by a scene builder out of the scene, as a prefab asset.</summary>
 		public static GameObject Prefab (GameObject prefab)
 		{
-			objects = objects.Except (Tree (prefab)).ToList ();
+			foreach (GameObject o in Tree (prefab))
+				objects.Remove (o);
 			return prefab;
 		}
 
