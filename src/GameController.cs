@@ -840,6 +840,8 @@ public class GameController : MonoBehaviour {
 		if (player.transform.position.y < yMin || player.transform.position.y > yMax) {
 			//call game over if game was not over
 			if (!gameOver) {
+				// No pillar was hit, so a continue respawns at the first pillar ahead.
+				collidedPiller = (currentLevel == "Player6" ? bossObstaclesList : obstaclesList).Find (o => o.transform.position.x > player.transform.position.x);
 				gameOverFirstCall ();
 			}
 		}
@@ -1058,8 +1060,9 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// savedAlready blocks a second continue. The player respawns at the Coin of the pillar it hit,
-	/// and that coin is hidden so it cannot be collected again.
+	/// savedAlready blocks a second continue. The player respawns at the Coin of the pillar it hit
+	/// (or, after leaving the screen, of the first pillar ahead), and that coin is hidden so it
+	/// cannot be collected again.
 	/// </summary>
 	void resumeTheGame(){
 		isGameStarted=false;

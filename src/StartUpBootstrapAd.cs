@@ -198,12 +198,12 @@ public class StartupBootstrapAd : MonoBehaviour
 	public IEnumerator StartAdFetchProcess(float waitTime)
 	{ 
 		yield return new WaitForSeconds (waitTime);
-		yield return StartCoroutine (GetGraphicAndStoreURLs (AndroidFileLocation));
+		yield return StartCoroutine (GetGraphicAndStoreURLs (Application.platform == RuntimePlatform.IPhonePlayer ? iOSFileLocation : AndroidFileLocation));
 
 		// Each listed page holds the link to the ad's image on its first line and the ad's store
-		// page on its second. A list or page that can't be read sets webError, so
-		// ShowRandomGameAd goes on to the main scene.
-		webError = !textDataLoaded;
+		// page on its second. A list or page that can't be read, or a list of no ads, sets
+		// webError, so ShowRandomGameAd goes on to the main scene.
+		webError = !textDataLoaded || storeURLs.Count == 0;
 		for (int i = 0; i < storeURLs.Count && !webError; i++)
 		{
 			try
@@ -299,9 +299,9 @@ public class StartupBootstrapAd : MonoBehaviour
 			{
 				webError = true;
 				Debug.Log (e.ToString ());  
-				// A failed download jumps to the main scene, but the loop goes on with the
-				// remaining indices.
+				// A failed download jumps to the main scene and ends the loop.
 				SceneManager.LoadScene ("Main");
+				break;
 			}
 		}
 		yield return null;

@@ -388,6 +388,9 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate { get; set; }
 
+		/// <summary>The stand-in runs as a desktop player, never as iOS.</summary>
+		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+
 		/// <summary>A folder under the user's local application data.</summary>
 		public static string persistentDataPath => Directory.CreateDirectory (Path.Combine (
 			Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "JumpIt")).FullName;
@@ -395,6 +398,8 @@ namespace UnityEngine
 		/// <summary>No browser here: the address is printed.</summary>
 		public static void OpenURL (string url) => Debug.Log ("OpenURL: " + url);
 	}
+
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer }
 
 	public static class Screen
 	{

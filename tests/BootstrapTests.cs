@@ -50,7 +50,8 @@ public class BootstrapTests : GameTest
 	[Theory]
 	[InlineData ("/stubs/ads/list.txt", "click CloseAd")]
 	[InlineData ("/stubs/ads/missing.txt", "wait 0")]
-	public void TheXOrAnAddressThatDoesNotAnswerLoadsMain (string list, string line)
+	[InlineData ("/tests/empty-ad-list.txt", "wait 0")]
+	public void TheXOrAnAddressThatDoesNotAnswerOrListsNoAdsLoadsMain (string list, string line)
 	{
 		LoadBootstrap (list);
 		Run (line);

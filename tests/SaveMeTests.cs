@@ -3,20 +3,23 @@ using Xunit;
 
 public class SaveMeTests : GameTest
 {
-	/// <summary>A round that ends at the first pillar over the save-me limit of 3, one second on.</summary>
-	static GameController EndARoundOverTheLimit ()
+	/// <summary>A round that ends over the save-me limit of 3 (by default at the first pillar), one second on.</summary>
+	static GameController EndARoundOverTheLimit (string end = "hit")
 	{
 		GameController gc = Load ("Main");
-		Run ("tap", "coin", "coin", "coin", "coin", "hit", "wait 1");
+		Run ("tap", "coin", "coin", "coin", "coin", end, "wait 1");
 		Assert.NotNull (GameObject.Find ("SaveMePanel"));
 		Assert.Null (GameObject.Find ("GameOverCanvas"));
 		return gc;
 	}
 
-	[Fact]
-	public void AFinishedVideoResumesAtTheHitPillarsCoinAndHoldsTapsForTwoSeconds ()
+	/// <summary>Falling off the screen (wait 4) ends the round before the first pillar, at x 5.</summary>
+	[Theory]
+	[InlineData ("hit")]
+	[InlineData ("wait 4")]
+	public void AFinishedVideoResumesAtTheHitOrNextPillarsCoinAndHoldsTapsForTwoSeconds (string end)
 	{
-		GameController gc = EndARoundOverTheLimit ();
+		GameController gc = EndARoundOverTheLimit (end);
 		Transform coin = gc.obstaclesList [0].transform.FindChild ("Coin");
 		Run ("click WatchVideo");
 

@@ -45,7 +45,7 @@ namespace JumpIt
 
 		void OnClickedYes()
 		{
-			Application.OpenURL (ANDROIDURL);
+			Application.OpenURL (Application.platform == RuntimePlatform.IPhonePlayer ? iOSURL : ANDROIDURL);
 			PlayerPrefs.SetInt ("NumberOfLevelPlayedToShowRateUs", -5);
 			PlayerPrefs.Save ();
 			HidePopup ();
@@ -116,11 +116,11 @@ namespace JumpIt
 		void HidePopup()
 		{
 			gc.canTap = true;
-			// Listeners are removed after the fade-out so they aren't added twice on the next
-			// prompt.
+			// Listeners are removed before the fade-out, so a tap during it does nothing and they
+			// aren't added twice on the next prompt.
+			RemoveButtonListener ();
 			StartCoroutine (DoLerpAlpha (popupCanvasGroup, 1f, 0f, 1f, () => {
 				popupCanvasGroup.gameObject.SetActive (false);
-				RemoveButtonListener ();
 			}));
 		}
 
