@@ -233,13 +233,11 @@ public class StartupBootstrapAd : MonoBehaviour
 
 		using (var wc = new WebClientTimeoutControl())
 		{
-			string my = url;
-
 			try
 			{
 				// DownloadString blocks until the download ends or the 3000 ms timeout passes,
 				// even though this runs in a coroutine.
-				fileContents = wc.DownloadString (my);
+				fileContents = wc.DownloadString (url);
 			}
 			catch (WebException webEx) 
 			{ 				
